@@ -5,7 +5,6 @@ using UnityEngine.Audio;
 using UnityEngine.UI;
 
 
-using UnityEngine.Networking;
 using UnityEngine.SceneManagement;
 using TMPro;
 

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening;
 using System;
 
 
@@ -39,6 +38,7 @@ public class InventarManager : MonoBehaviour
 		{
 			cells.Add(child.GetComponent<DragAndDropCell>());
 		}
+		StartCoroutine(startStarting());
 	}
 	IEnumerator startStarting()
 	{
@@ -160,7 +160,7 @@ public class InventarManager : MonoBehaviour
 
 	}
 
-	public bool pickInventoryItemSilence(string nameItem, bool isSilence)
+	public bool pickInventoryItemSilence(string nameItem, bool isSilence = false)
 	{
 		// Returns true even when pickInventoryItem then rejects an empty or unknown name.
 		if (itemNames.Count == cells.Count)

@@ -215,9 +215,9 @@ public class TextBoxManager : MonoBehaviour
 	public void EnableTextbox()
 	{
 		ShowTextBox ();
-		// Centered mode shows the first line at once with no typewriter, yet still raises
+		// Centered and custom modes show the first line at once with no typewriter, yet still raise
 		// TextScrollCompleted.
-		if (centeredMode) {
+		if (centeredMode || customMode) {
 			
 				currentTextbox.text = textlines [0];
 				TextScrollCompleted.Invoke ();

@@ -11,7 +11,7 @@ public class ep1sc3_Controller : sceneControl
     public simpleAnim doorAnim;
 
     public CameraMover cameraAnim;
-    Animator casketAnimator;
+    public Animator casketAnimator;
 
     public InteractionItem chalk;
     public Dialogues dial;
@@ -54,7 +54,7 @@ public class ep1sc3_Controller : sceneControl
         if (!MYGameManager.instance.chekStateForKey(chalkPicked))
         {
             MYGameManager.instance.setStateForKey(chalkPicked, true);
-            MYGameManager.instance.inventory.pickInventoryItemSilence("chalk", reload: false);
+            MYGameManager.instance.inventory.pickInventoryItemSilence("chalk", false);
             if (MYGameManager.instance.chekStateForKey(lockPickPicked))
             {
                 MYGameManager.instance.setStateForKey(ep1sc2_thingsPicked, true);
@@ -82,7 +82,7 @@ public class ep1sc3_Controller : sceneControl
         if (!MYGameManager.instance.chekStateForKey(lockPickPicked))
         {
             MYGameManager.instance.setStateForKey(lockPickPicked, true);
-            MYGameManager.instance.inventory.pickInventoryItemSilence("lockpick", reload: false);
+            MYGameManager.instance.inventory.pickInventoryItemSilence("lockpick", false);
             if (MYGameManager.instance.chekStateForKey(chalkPicked))
             {
                 MYGameManager.instance.setStateForKey(ep1sc2_thingsPicked, true);

@@ -113,7 +113,7 @@ public class ep1sc7_2_Controller : sceneControl
                     chalkaudio.Play();
                     MYGameManager.instance.setStateForKey(e1s7_proector,true);
                     MYGameManager.instance.textManager.showDialogueWithDialoguesTreee(dial,"3");
-                    MYGameManager.instance.inventory.pickInventoryItemSilence("book",reload:true);
+                    MYGameManager.instance.inventory.pickInventoryItemSilence("book",true);
                     Book.ChangeActiveState(false);
                 }
             }

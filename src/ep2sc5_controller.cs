@@ -59,7 +59,7 @@ public class ep2sc5_controller : MonoBehaviour
     private void afterDial()
     {
         MYGameManager.instance.textManager.DialogShowComplete.RemoveListener(afterDial);
-        MYGameManager.instance.inventory.pickInventoryItemSilence("fuse", forceActivate: false);
+        MYGameManager.instance.inventory.pickInventoryItemSilence("fuse", false);
         fuse.Play();
         MYGameManager.instance.SaveGameData();
     }

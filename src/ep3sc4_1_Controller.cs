@@ -4,15 +4,6 @@ using UnityEngine;
 using UnityEngine.Events;
 
 /// <summary>
-/// Inspector pair linking a dialogue option key to the dialogue it plays.
-/// </summary>
-[System.Serializable]
-public struct dialKey
-{
-    public string key;
-    public Dialogues value;
-}
-/// <summary>
 /// Scene controller for the caretaker's room: safe, caretaker, table and the caretaker's option
 /// menu.
 /// </summary>

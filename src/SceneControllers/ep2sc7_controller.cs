@@ -129,7 +129,7 @@ namespace SceneControllers
             {
                 MYGameManager.instance.setStateForKey("lazarethKeyGet", value: true);
                 MYGameManager.instance.textManager.showDialogueWithDialoguesTreee(GetKey, "0");
-                MYGameManager.instance.inventory.pickInventoryItemSilence("lazarethKey", forceActivate: false);
+                MYGameManager.instance.inventory.pickInventoryItemSilence("lazarethKey", false);
             }
             else
             {
@@ -193,7 +193,7 @@ namespace SceneControllers
             MYGameManager.instance.textManager.DialogShowComplete.RemoveListener(startCatReturn);
             MYGameManager.instance.inventory.removeItemForName("sausage");
             MYGameManager.instance.setStateForKey("catarinaGetOnBoard", value: true);
-            catarinaOnCubric.ChangeActiveState(activeS: false);
+            catarinaOnCubric.ChangeActiveState(false);
             catReturn.SetActive(value: true);
             StartCoroutine(catanimRet());
         }
@@ -207,7 +207,7 @@ namespace SceneControllers
             yield return new WaitForSeconds(2.2f);
             MYGameManager.instance.screenIsFree = true;
             MYGameManager.instance.textManager.showDialogueWithDialogues(catarinaEat);
-            MYGameManager.instance.inventory.pickInventoryItemSilence("keykatarina", forceActivate: false);
+            MYGameManager.instance.inventory.pickInventoryItemSilence("keykatarina", false);
             yield return null;
         }
 

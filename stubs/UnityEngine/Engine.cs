@@ -50,6 +50,7 @@ namespace UnityEngine
             }
             SendToStarted(all, "Update");
             ResumeCoroutines(false);
+            Physics2D.Step();
             SendToStarted(all, "LateUpdate");
             SendToStarted(all, "OnGUI");
             ResumeCoroutines(true);
@@ -122,11 +123,33 @@ namespace UnityEngine
         internal static void SendMessage(MonoBehaviour target, string message)
         {
             MethodInfo method = FindMessage(target.GetType(), message);
-            if (method == null)
-                return;
+            if (method != null)
+                Call(target, method, null);
+        }
+
+        // A message with one argument, such as OnTriggerEnter2D(Collider2D).
+        internal static void SendMessage(MonoBehaviour target, string message, object argument)
+        {
+            const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+            for (Type t = target.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+            {
+                foreach (MethodInfo method in t.GetMethods(flags))
+                {
+                    ParameterInfo[] parameters = method.GetParameters();
+                    if (method.Name == message && parameters.Length == 1 && parameters[0].ParameterType.IsInstanceOfType(argument))
+                    {
+                        Call(target, method, new[] { argument });
+                        return;
+                    }
+                }
+            }
+        }
+
+        private static void Call(MonoBehaviour target, MethodInfo method, object[] arguments)
+        {
             try
             {
-                object result = method.Invoke(target, null);
+                object result = method.Invoke(target, arguments);
                 if (result is IEnumerator routine)
                     StartCoroutine(target, routine);
             }

@@ -53,6 +53,11 @@ namespace UnityEngine
         {
         }
 
+        public static Vector3 zero
+        {
+            get { return new Vector3(0f, 0f, 0f); }
+        }
+
         public static Vector3 one
         {
             get { return new Vector3(1f, 1f, 1f); }
@@ -201,6 +206,16 @@ namespace UnityEngine
         public static int Abs(int value)
         {
             return Math.Abs(value);
+        }
+
+        public static float Max(float a, float b)
+        {
+            return Math.Max(a, b);
+        }
+
+        public static int Max(int a, int b)
+        {
+            return Math.Max(a, b);
         }
 
         public static float Atan2(float y, float x)

@@ -18,6 +18,12 @@ namespace UnityEngine.SceneManagement
         }
 
         public string name { get; }
+
+        // The roots of the loaded scene: the objects that DontDestroyOnLoad did not keep.
+        public GameObject[] GetRootGameObjects()
+        {
+            return Engine.roots.FindAll(root => !root.keptOnLoad).ToArray();
+        }
     }
 
     public static class SceneManager

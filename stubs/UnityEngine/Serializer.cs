@@ -53,7 +53,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo field in t.GetFields(flags))
                 {
-                    if (field.IsNotSerialized || field.IsInitOnly)
+                    if ((field.Attributes & FieldAttributes.NotSerialized) != 0 || field.IsInitOnly)
                         continue;
                     if (field.IsPublic || field.IsDefined(typeof(SerializeField), true))
                         yield return field;
