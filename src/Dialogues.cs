@@ -3,22 +3,15 @@ using System.Collections.Generic;
 using UnityEngine;
 
 [Serializable]
-public class DialogueChoice
-{
-    public string text;
-    public string tag;
-    public int next;
-}
-
-[Serializable]
 public class DialogueLine
 {
     public string text;
     public string user;
     public string trigger;
+    public string tag;
     public bool binary;
     public bool end;
-    public List<DialogueChoice> choices;
+    public int[] choices;
 }
 
 [Serializable]
@@ -29,15 +22,16 @@ public class DialogueTree
 
 /// <summary>
 /// Dialogue trees, named by their index ("0", "1", ...). A line's text and user are localisation and
-/// speaker keys; its choices lead to other lines of the same tree by index. A line without choices
-/// goes on to the next one and is the last when it is marked end or nothing follows. A tree that is
+/// speaker keys. A line with choices offers the lines of the tree at those indices, and the one
+/// chosen is said next; a binary line picks one of them by its tag. A line without choices goes on
+/// to the following one and is the last when it is marked end or nothing follows. A tree that is
 /// missing or empty shows one empty line and ends.
 /// </summary>
 public class Dialogues : MonoBehaviour
 {
     public List<DialogueTree> trees;
 
-    private static readonly DialogueLine emptyLine = new DialogueLine { text = string.Empty, user = string.Empty, trigger = string.Empty, choices = new List<DialogueChoice>() };
+    private static readonly DialogueLine emptyLine = new DialogueLine { text = string.Empty, user = string.Empty, trigger = string.Empty, tag = string.Empty, choices = new int[0] };
 
     private DialogueTree tree;
     private int current;
@@ -68,7 +62,7 @@ public class Dialogues : MonoBehaviour
 
     public bool End()
     {
-        return line.end || line.choices.Count == 0 && (tree == null || current >= tree.lines.Count - 1);
+        return line.end || line.choices.Length == 0 && (tree == null || current >= tree.lines.Count - 1);
     }
 
     public string GetCurrentDialogue()
@@ -99,31 +93,31 @@ public class Dialogues : MonoBehaviour
 
     public string[] GetChoices()
     {
-        string[] texts = new string[line.choices.Count];
+        string[] texts = new string[line.choices.Length];
         for (int i = 0; i < texts.Length; i++)
         {
-            texts[i] = line.choices[i].text;
+            texts[i] = tree.lines[line.choices[i]].text;
         }
         return texts;
     }
 
     public string[] GetChoicesTags()
     {
-        string[] tags = new string[line.choices.Count];
+        string[] tags = new string[line.choices.Length];
         for (int i = 0; i < tags.Length; i++)
         {
-            tags[i] = line.choices[i].tag;
+            tags[i] = tree.lines[line.choices[i]].tag;
         }
         return tags;
     }
 
     public void NextChoice(string choice)
     {
-        foreach (DialogueChoice c in line.choices)
+        foreach (int index in line.choices)
         {
-            if (c.text == choice)
+            if (tree.lines[index].text == choice)
             {
-                goTo(c.next);
+                goTo(index);
                 return;
             }
         }
@@ -131,7 +125,7 @@ public class Dialogues : MonoBehaviour
 
     public void NextBinaryChoiseForIndex(int index)
     {
-        goTo(line.choices[index].next);
+        goTo(line.choices[index]);
     }
 
     private void goTo(int index)

@@ -28,6 +28,11 @@ namespace UnityEngine
             get { return coroutines.Count; }
         }
 
+        public static bool SceneLoadPending
+        {
+            get { return pendingScene != null; }
+        }
+
         // One frame; a scene load asked for in the previous one takes this frame's place.
         // Returns true when a scene was loaded.
         public static bool Step()
