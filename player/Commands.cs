@@ -64,7 +64,8 @@ namespace Player
         }
 
         // TYPE.METHOD [ARG...]: a public method of a component of the scene or of the persistent
-        // one; the last parameter takes the rest of the line.
+        // one; the last parameter takes the rest of the line, and the overload with fewer
+        // parameters is tried first.
         private void Call(string text)
         {
             string[] words = Split(text, 2);
@@ -76,7 +77,7 @@ namespace Player
                 throw new CommandException("No " + words[0].Substring(0, dot) + " in the scene");
             string name = words[0].Substring(dot + 1);
             string argText = words.Length > 1 ? words[1] : string.Empty;
-            foreach (MethodInfo method in target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public).Where(m => m.Name == name))
+            foreach (MethodInfo method in target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public).Where(m => m.Name == name).OrderBy(m => m.GetParameters().Length))
             {
                 ParameterInfo[] parameters = method.GetParameters();
                 string[] args = parameters.Length == 0 ? new string[0] : Split(argText, parameters.Length);
