@@ -226,6 +226,8 @@ namespace Player
             for (int i = 0; i < int.Parse(words[2], CultureInfo.InvariantCulture); i++)
             {
                 GameObject child = world.Place(obj, words[0] + i, type == typeof(GameObject) ? null : type);
+                // Before what the fields put there: a board takes its first children as its cells.
+                child.transform.SetSiblingIndex(i);
                 if (type == typeof(GameObject))
                 {
                     made.Add(child);
