@@ -44,7 +44,10 @@ public class MYGameManager : MonoBehaviour
         get { return screenFree; }
         set
         {
-            screenFreed = value && !screenFree;
+            if (value != screenFree)
+            {
+                screenFreed = value;
+            }
             screenFree = value;
         }
     }

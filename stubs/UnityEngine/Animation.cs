@@ -23,11 +23,6 @@ namespace UnityEngine
         {
             integers[name] = value;
         }
-
-        public int GetInteger(string name)
-        {
-            return integers.TryGetValue(name, out int value) ? value : 0;
-        }
     }
 
     public class AnimationClip : Object

@@ -35,11 +35,6 @@ namespace UnityEngine
             }
         }
 
-        public float aspect
-        {
-            get { return (float)Screen.width / Screen.height; }
-        }
-
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {
             return position;

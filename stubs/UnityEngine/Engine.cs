@@ -63,22 +63,6 @@ namespace UnityEngine
             return false;
         }
 
-        // Runs frames until a scene loads (true) or the count is reached (false).
-        public static bool RunFrames(int count)
-        {
-            for (int i = 0; i < count; i++)
-            {
-                if (Step())
-                    return true;
-            }
-            return false;
-        }
-
-        public static bool RunSeconds(float seconds)
-        {
-            return RunFrames(Mathf.CeilToInt(seconds / FrameTime));
-        }
-
         // Everything goes, kept objects too, and each stand-in clears its own state.
         public static void Reset()
         {

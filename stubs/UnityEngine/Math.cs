@@ -232,10 +232,5 @@ namespace UnityEngine
         {
             return a + (b - a) * Clamp01(t);
         }
-
-        internal static int CeilToInt(float f)
-        {
-            return (int)Math.Ceiling(f);
-        }
     }
 }

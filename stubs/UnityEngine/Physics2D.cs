@@ -7,7 +7,6 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public Vector2 size = new Vector2(1f, 1f);
-        public Vector2 offset;
         public bool isTrigger;
 
         internal Rect Box()
@@ -15,7 +14,7 @@ namespace UnityEngine
             Vector3 scale = transform.localScale;
             float w = size.x * Mathf.Abs(scale.x), h = size.y * Mathf.Abs(scale.y);
             Vector3 p = transform.position;
-            return new Rect(p.x + offset.x - w / 2, p.y + offset.y - h / 2, w, h);
+            return new Rect(p.x - w / 2, p.y - h / 2, w, h);
         }
     }
 
