@@ -16,14 +16,6 @@ namespace Game.Tests
             Do("wait 0.1");
         }
 
-        // What the commands print.
-        private string Shows(params string[] lines)
-        {
-            int start = Seen.Length;
-            Do(lines);
-            return Seen.Substring(start);
-        }
-
         private int Times(string text)
         {
             return Seen.Split(text).Length - 1;

@@ -39,6 +39,14 @@ namespace Game.Tests
                 Commands.Execute(line);
         }
 
+        // What the commands print.
+        protected string Shows(params string[] lines)
+        {
+            int start = Seen.Length;
+            Do(lines);
+            return Seen.Substring(start);
+        }
+
         protected string Seen
         {
             get { return Output.ToString(); }

@@ -7,14 +7,6 @@ namespace Game.Tests
 {
     public class TextBoxTests : GameTest
     {
-        // What the commands print.
-        private string Shows(params string[] lines)
-        {
-            int start = Seen.Length;
-            Do(lines);
-            return Seen.Substring(start);
-        }
-
         [Fact]
         public void HeroMessageTypesOutAndNextFinishesItThenClosesIt()
         {
