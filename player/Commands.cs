@@ -1,4 +1,4 @@
-// The start's commands, one a line (see README.md): call, tap, use, add, set, wait and state.
+// The start's commands, one a line (see README.md): call, tap, use, add, set, join, wait and state.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -6,6 +6,7 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -47,6 +48,9 @@ namespace Player
                     case "set":
                         Set(rest);
                         break;
+                    case "join":
+                        Join(rest);
+                        break;
                     case "wait":
                         world.Run(float.Parse(rest, CultureInfo.InvariantCulture), false);
                         break;
@@ -63,15 +67,20 @@ namespace Player
             }
         }
 
+        private void Call(string text)
+        {
+            Bind(text)();
+        }
+
         // TYPE.METHOD [ARG...]: a public method of a component of the scene or of the persistent
         // one; the last parameter takes the rest of the line, and the overload with fewer
         // parameters is tried first.
-        private void Call(string text)
+        private Action Bind(string text)
         {
             string[] words = Split(text, 2);
             int dot = words[0].IndexOf('.');
             if (dot < 0)
-                throw new CommandException("call TYPE.METHOD [ARG...]");
+                throw new CommandException("TYPE.METHOD [ARG...]");
             Component target = world.FindComponent(words[0].Substring(0, dot));
             if (target == null)
                 throw new CommandException("No " + words[0].Substring(0, dot) + " in the scene");
@@ -84,17 +93,19 @@ namespace Player
                 object[] values;
                 if (!Convert(parameters, args, out values))
                     continue;
-                try
+                return () =>
                 {
-                    object result = method.Invoke(target, values);
-                    if (result is IEnumerator routine)
-                        ((MonoBehaviour)target).StartCoroutine(routine);
-                }
-                catch (TargetInvocationException e)
-                {
-                    UnityEngine.Debug.LogException(e.InnerException);
-                }
-                return;
+                    try
+                    {
+                        object result = method.Invoke(target, values);
+                        if (result is IEnumerator routine)
+                            ((MonoBehaviour)target).StartCoroutine(routine);
+                    }
+                    catch (TargetInvocationException e)
+                    {
+                        UnityEngine.Debug.LogException(e.InnerException);
+                    }
+                };
             }
             throw new CommandException("No " + words[0] + " that takes \"" + argText + "\"");
         }
@@ -146,10 +157,13 @@ namespace Player
 
         // NAME: a button is clicked, an inventory item shows its description, a scene object is
         // tapped through mouseInteracion, a part that its parent handles (a board cell) goes to
-        // that handler; with no such object, the GUI button labelled NAME is pressed.
+        // that handler; an object that is not shown is refused; with no such object, the GUI button
+        // labelled NAME is pressed.
         private void Tap(string name)
         {
-            GameObject obj = world.Find(name);
+            GameObject obj = world.Objects().FirstOrDefault(o => o.name == name && o.activeInHierarchy);
+            if (obj == null && world.Find(name) != null)
+                throw new CommandException(name + " is not shown");
             if (obj == null)
             {
                 GUI.Press(name);
@@ -219,7 +233,8 @@ namespace Player
             GameObject obj = world.Find(words[0]) ?? world.Place(world.SceneRoot, words[0], null);
             if (words.Length < 3)
             {
-                world.FillFields(Attach(obj, type), 0);
+                if (type != typeof(GameObject))
+                    world.FillFields(Attach(obj, type), 0);
                 return;
             }
             List<UnityEngine.Object> made = new List<UnityEngine.Object>();
@@ -298,6 +313,27 @@ namespace Player
             }
             if (count == 0)
                 throw new CommandException("Nothing named " + words[0] + " to set");
+        }
+
+        // NAME.EVENT TYPE.METHOD [ARG...]: a call wired in the Inspector. When the UnityEvent EVENT
+        // of the object NAME's component, or of the component TYPE NAME, fires, the method is
+        // called with the arguments given here, as call gives them.
+        private void Join(string text)
+        {
+            string[] words = Split(text, 2);
+            int dot = words[0].IndexOf('.');
+            if (dot < 0 || words.Length < 2)
+                throw new CommandException("join NAME.EVENT TYPE.METHOD [ARG...]");
+            string name = words[0].Substring(0, dot);
+            string field = words[0].Substring(dot + 1);
+            GameObject obj = world.Find(name);
+            IEnumerable<Component> sources = obj != null ? obj.GetComponents<Component>() : new[] { world.FindComponent(name) }.Where(c => c != null);
+            UnityEvent[] events = sources.Select(c => c.GetType().GetField(field)?.GetValue(c)).OfType<UnityEvent>().ToArray();
+            if (events.Length == 0)
+                throw new CommandException("No event " + words[0]);
+            Action call = Bind(words[1]);
+            foreach (UnityEvent e in events)
+                e.AddListener(() => call());
         }
 
         private static string[] Split(string text, int count)

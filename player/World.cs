@@ -50,6 +50,8 @@ namespace Player
         {
             this.output = output;
             Engine.Reset();
+            // The game's build: its store ids are Google Play's.
+            Application.platform = RuntimePlatform.Android;
             // Before the game manager's own handler, so that the scene exists when it restores it.
             SceneManager.sceneLoaded += sceneLoaded;
 
@@ -107,7 +109,9 @@ namespace Player
             Audio.mixer = new AudioMixer();
             Audio.episodeSource = Audio.gameObject.AddComponent<AudioSource>();
             Audio.pickUp = Audio.gameObject.AddComponent<AudioSource>();
+            Audio.pickUp.clip = Resources.Load<AudioClip>("Audio/PickUp");
             Audio.observeSound = Audio.gameObject.AddComponent<AudioSource>();
+            Audio.observeSound.clip = Resources.Load<AudioClip>("Audio/Observe");
             for (int i = 0; i < 3; i++)
             {
                 Child(Audio.gameObject, "fx" + i).AddComponent<AudioSource>();

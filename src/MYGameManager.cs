@@ -212,7 +212,7 @@ public class MYGameManager : MonoBehaviour
 
     /// <summary>
     /// Waits one frame, so that the inventory has found its cells, then puts back the last saved
-    /// episode.
+    /// episode, or with no save gets ep1 ready.
     /// </summary>
     private IEnumerator restoreGame()
     {
@@ -220,6 +220,10 @@ public class MYGameManager : MonoBehaviour
         string ep = PlayerPrefs.GetString("episode");
         if (ep.Length == 0)
         {
+            // Nothing saved: a new player opens the tutorial, which plays with ep1's speakers and
+            // items.
+            textManager.prepareForEpispde("ep1");
+            inventory.updateInventoryForEpisode("ep1");
             yield break;
         }
         episodeData data = JsonUtility.FromJson<episodeData>(PlayerPrefs.GetString("save_" + ep));

@@ -79,7 +79,6 @@ namespace Game.Tests
             World.Audio.playSoundWithName("Click");
             Assert.Equal(3, Playing());
 
-            World.Audio.pickUp.clip = Resources.Load<AudioClip>("Audio/Click");
             Manager.inventory.pickInventoryItemSilence("chalk");
             Assert.True(World.Audio.pickUp.isPlaying);
 

@@ -98,9 +98,8 @@ namespace Game.Tests
                 "set zavhozDial {\"trees\":[{\"lines\":[]},{\"lines\":[]},{\"lines\":[]},{\"lines\":[]},{\"lines\":[{\"text\":\"Back again?\",\"user\":\"1\"}]},{\"lines\":[]},{\"lines\":[{\"text\":\"Ask away.\",\"user\":\"1\"}]}]}",
                 "add director Dialogues", "set director {\"trees\":[{\"lines\":[{\"text\":\"The director is away.\",\"user\":\"1\"}]}]}",
                 "add dial Dialogues", "set dial " + Tree,
+                "set ep3sc4_1_Controller.dialList [{\"key\":\"e3directorDDial\",\"value\":\"director\"}]",
                 "call MYGameManager.setStateForKey zavDrink true");
-            ep3sc4_1_Controller scene = (ep3sc4_1_Controller)World.Controller;
-            scene.dialList.Add(new dialKey { key = "e3directorDDial", value = World.Find("director").GetComponent<Dialogues>() });
             int completed = 0;
             World.Text.DialogShowComplete.AddListener(() => completed++);
 
@@ -115,6 +114,23 @@ namespace Game.Tests
             // The menu is over: a dialogue of the scene offers its own choices again.
             Assert.EndsWith("Choices: [choice0] - Nobody.  [choice1] - A friend.\n", Shows("call TextManager.showDialogueWithDialogues dial", "tap next"));
             Assert.Equal("Hero: Nobody.\n", Shows("tap choice0"));
+        }
+
+        // ep3sc1: the desk joined to the director's menu, the cellar topic's dialogue named in dialList.
+        [Fact]
+        public void DirectorMenuTopicShowsTheDialogueItNamesAndMarksTheCellarFound()
+        {
+            Do("call MYGameManager.startNewGameForEpisodeWithName ep3",
+                "add cellar Dialogues", "set cellar {\"trees\":[{\"lines\":[{\"text\":\"The cellar is locked.\",\"user\":\"1\"}]}]}",
+                "set DirectorStartOpt {\"trees\":[{\"lines\":[]},{\"lines\":[]},{\"lines\":[{\"text\":\"Yes?\",\"user\":\"1\"}]},{\"lines\":[]}]}",
+                "set ep3sc1_Controller.dialList [{\"key\":\"e3podvalDDial\",\"value\":\"cellar\"},{},{},{},{},{},{},{}]",
+                "add desk InteractionItem", "set desk {\"EventSeted\":true}",
+                "join desk.InteractEvent ep3sc1_Controller.touchObj 1",
+                "call MYGameManager.setStateForKey find_0 true", "wait 2", "tap next", "tap desk", "tap next");
+            Assert.Equal("Stranger: The cellar is locked.\n", Shows("tap choice0"));
+            Assert.True(Manager.chekStateForKey("find_1"));
+            // The menu is gone: its buttons can't be pressed.
+            Assert.Equal("choice0 is not shown\n", Shows("tap next", "tap choice0"));
         }
 
         [Fact]

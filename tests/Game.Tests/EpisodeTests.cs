@@ -16,11 +16,11 @@ namespace Game.Tests
         [Fact]
         public void TutorialGivesTheCoatHangsItAndFeedingTheParrotStartsEpisodeOne()
         {
-            Do("call MYGameManager.startNewGameForEpisodeWithName ep1",
-                "call MYGameManager.loadLevelName tutsc1",
+            // A new player: nothing saved, no episode started.
+            Do("call MYGameManager.loadLevelName tutsc1",
                 "set dial {\"trees\":[{\"lines\":[{\"text\":\"Welcome.\",\"user\":\"1\",\"trigger\":\"dialogScip\",\"end\":true}]}]}",
                 "wait 1");
-            Assert.Equal(new[] { "ep1sc1", "tutsc1", "tutsc2" }, Scenes());
+            Assert.Equal(new[] { "tutsc1", "tutsc2" }, Scenes());
 
             Do("set dial1 {\"trees\":[{\"lines\":[{\"text\":\"Take your coat.\",\"user\":\"1\",\"trigger\":\"dialogScip\",\"end\":true}]},"
                     + "{\"lines\":[{\"text\":\"Coat hung.\",\"user\":\"1\",\"trigger\":\"capUnlock\"},{\"text\":\"Cookies too.\",\"user\":\"1\",\"trigger\":\"coockiesUnlock\",\"end\":true}]}]}",
@@ -49,7 +49,7 @@ namespace Game.Tests
             Assert.Contains("Stranger: Thanks!", Seen);
             Assert.Equal("tutsc2", Manager.loadedSceneName());
             Do("tap next");
-            Assert.Equal(new[] { "ep1sc1", "tutsc1", "tutsc2", "ep1sc1" }, Scenes());
+            Assert.Equal(new[] { "tutsc1", "tutsc2", "ep1sc1" }, Scenes());
             Assert.Empty(World.Inventory.itemNames);
             Assert.Empty(Manager.stateKeys);
         }

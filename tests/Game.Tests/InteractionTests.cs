@@ -183,7 +183,7 @@ namespace Game.Tests
         public void TappedPickableGoesInTheBarAndStaysGone()
         {
             Do("call MYGameManager.startNewGameForEpisodeWithName ep2", "call MYGameManager.loadLevelName ep2sc3",
-                "set fuse {\"itemType\":0,\"namePickItem\":\"fuse\"}", "tap next", "tap next", "tap fuse");
+                "set fuse {\"itemType\":0,\"namePickItem\":\"fuse\"}", "wait 2", "tap next", "tap fuse");
             Assert.Contains("Inventory: fuse", Seen);
             Assert.Contains("New item: Fuse", Seen);
             Assert.False(World.Find("fuse").activeSelf);

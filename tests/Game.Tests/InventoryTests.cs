@@ -71,7 +71,7 @@ namespace Game.Tests
         public void CounterShowsCountOverMaxUnderTheCountedItem()
         {
             Do("call MYGameManager.startNewGameForEpisodeWithName ep3",
-                "set ep3sc1_Controller.dialList [{},{},{},{},{},{},{},{}]", "tap next");
+                "set ep3sc1_Controller.dialList [{},{},{},{},{},{},{},{}]", "wait 0.1", "tap next");
             Assert.Equal(6, Manager.intStateForKey("e3invBook_max"));
             Do("call MYGameManager.loadLevelName ep3sc7");
             Pick("e3invBook");

@@ -133,7 +133,7 @@ namespace Game.Tests
         public void RunePuzzleSolvedInFourRoundsCompletesTheRitual()
         {
             elemetsPuzle puzzle = SetUpRunes();
-            puzzle.GameComplete.AddListener(((ep3sc1_Controller)World.Controller).finishGame);
+            Do("join ep3sc1.GameComplete ep3sc1_Controller.finishGame");
             Manager.setStateForKey("tumbMag", true);
             Do("call MYGameManager.mixobjectWithKey magicUse", "tap next", "tap next");
             Assert.True(Active("miniGame"));
@@ -181,11 +181,9 @@ namespace Game.Tests
         {
             Do("call MYGameManager.startNewGameForEpisodeWithName ep3", "call MYGameManager.loadLevelName ep3sc3",
                 "add miniGameObject e3locker", "add objects e3LockCapsule 5", "add audios AudioSource 4",
-                "set doorLocked " + Trees("Locked door.", "Need a receipt.", "It opened.", "Already open."));
-            e3locker locker = Find<e3locker>("miniGameObject");
-            ep3sc3_Controller controller = (ep3sc3_Controller)World.Controller;
-            locker.CompleteEvent.AddListener(controller.completeEvent);
-            locker.CounterEvent.AddListener(controller.counterEvent);
+                "set doorLocked " + Trees("Locked door.", "Need a receipt.", "It opened.", "Already open."),
+                "join miniGameObject.CompleteEvent ep3sc3_Controller.completeEvent",
+                "join miniGameObject.CounterEvent ep3sc3_Controller.counterEvent");
             Hide("miniGameObject");
         }
 
@@ -238,9 +236,9 @@ namespace Game.Tests
         {
             Do("call MYGameManager.startNewGameForEpisodeWithName ep3", "call MYGameManager.loadLevelName ep3sc4_3",
                 "add miniGameObject vamp_puzle", "add puzleParent GameObject 15",
-                "set bigSundDial " + Trees("A chest.", "Wax.", "All pages.", "Pages missing."));
+                "set bigSundDial " + Trees("A chest.", "Wax.", "All pages.", "Pages missing."),
+                "join miniGameObject.GameComplete ep3sc4_3_Controller.completeGame");
             vamp_puzle tiles = Find<vamp_puzle>("miniGameObject");
-            tiles.GameComplete.AddListener(((ep3sc4_3_Controller)World.Controller).completeGame);
             Hide("miniGameObject");
             return tiles;
         }
@@ -293,13 +291,10 @@ namespace Game.Tests
             Do("call MYGameManager.startNewGameForEpisodeWithName epX", "call MYGameManager.loadLevelName epXsc5",
                 "add minGame xMasGameCell 36",
                 "set miniGameDial " + Trees("Play.", "You lose.", "You win.", "Draw."),
-                "set afterKnock " + Trees("Knock knock."));
+                "set afterKnock " + Trees("Knock knock."),
+                "join minGame.WinEvent epXsc5_controller.onWiine", "join minGame.LoseEvent epXsc5_controller.onLoose",
+                "join minGame.NichyaEvent epXsc5_controller.onNicya", "wait 1.2");
             xMasGame board = Find<xMasGame>("minGame");
-            epXsc5_controller controller = (epXsc5_controller)World.Controller;
-            board.WinEvent.AddListener(controller.onWiine);
-            board.LoseEvent.AddListener(controller.onLoose);
-            board.NichyaEvent.AddListener(controller.onNicya);
-            Do("wait 1.2");
             return board;
         }
 

@@ -160,10 +160,8 @@ namespace Game.Tests
         {
             Do("call MYGameManager.startNewGameForEpisodeWithName epX",
                 "add intro AnimationWithEvents",
-                "set startDial {\"trees\":[{\"lines\":[{\"text\":\"Snow!\",\"user\":\"0\",\"end\":true}]}]}");
-            epXsc1_controller scene = (epXsc1_controller)World.Controller;
-            World.Find("intro").GetComponent<AnimationWithEvents>().OnAnimationEnd.AddListener(scene.animComplete);
-            Do("wait 0.5");
+                "set startDial {\"trees\":[{\"lines\":[{\"text\":\"Snow!\",\"user\":\"0\",\"end\":true}]}]}",
+                "join intro.OnAnimationEnd epXsc1_controller.animComplete", "wait 0.5");
             Assert.DoesNotContain("Snow!", Seen);
             Do("call AnimationWithEvents.AnimationEnded");
             Assert.Contains("Hero: Snow!", Seen);
@@ -239,6 +237,7 @@ namespace Game.Tests
         [Fact]
         public void AppLinksMenuOffersTheDeferredLinkOnlyOnMobile()
         {
+            Application.platform = RuntimePlatform.LinuxPlayer;
             Assert.Contains("Error Response: Not logged in", Logged("add links AppLinks", "tap Get App Link"));
             Assert.DoesNotContain("Response", Logged("tap Fetch Deferred App Link"));
             Application.platform = RuntimePlatform.Android;
