@@ -18,7 +18,8 @@ namespace Player
     {
         public const float MaxRunSeconds = 10f;
         private const int ChoiceButtons = 4;
-        private const int InventoryCells = 6;
+        // The most items that an episode's code lets the bar hold at once (ep3's path).
+        private const int InventoryCells = 14;
 
         // Scenes whose controller is not named after them.
         private static readonly Dictionary<string, string> controllerNames = new Dictionary<string, string>

@@ -14,10 +14,10 @@ namespace Game.Tests
             World.Text.trigeredEvent.AddListener(keys.Add);
         }
 
-        // What each cell of the bar holds, in order; "-" for an empty cell.
+        // What each cell of the bar holds, in order, up to the last one filled; "-" for an empty cell.
         private string Cells()
         {
-            return string.Join(" ", World.Inventory.cells.Select(c => c.isEmpty() ? "-" : c.GetItem().name));
+            return string.Join(" ", World.Inventory.cells.Select(c => c.isEmpty() ? "-" : c.GetItem().name)).TrimEnd(' ', '-');
         }
 
         private void Pick(params string[] names)
@@ -53,18 +53,21 @@ namespace Game.Tests
         public void FullBarRefusesAPickWithTheInventoryError()
         {
             Do("call MYGameManager.startNewGameForEpisodeWithName ep1");
-            Pick("coat", "cap_tee", "cookies", "chalk", "lockpick");
+            string[] ep1 = { "coat", "cap_tee", "cookies", "chalk", "lockpick", "book" };
+            string[] names = Enumerable.Range(0, World.Inventory.cells.Count).Select(i => ep1[i % ep1.Length]).ToArray();
+            Pick(names.SkipLast(1).ToArray());
             // An unknown name is not added and does not count towards a full bar.
             Assert.True(World.Inventory.pickInventoryItemSilence("nothing", true));
-            Pick("book");
-            Assert.Equal("coat cap_tee cookies chalk lockpick book", Cells());
+            Pick(names.Last());
+            string full = string.Join(" ", names);
+            Assert.Equal(full, Cells());
 
             Assert.False(World.Inventory.pickInventoryItemSilence("coat", true));
             World.Run();
             Assert.Contains("I can't carry any more.", Seen);
-            Assert.Equal(6, World.Inventory.itemNames.Count);
-            Assert.Equal(6, World.Inventory.items.Count);
-            Assert.Equal("coat cap_tee cookies chalk lockpick book", Cells());
+            Assert.Equal(names.Length, World.Inventory.itemNames.Count);
+            Assert.Equal(names.Length, World.Inventory.items.Count);
+            Assert.Equal(full, Cells());
         }
 
         [Fact]
@@ -94,17 +97,17 @@ namespace Game.Tests
             Do("call MYGameManager.startNewGameForEpisodeWithName ep1");
             Pick("chalk", "coat", "book", "cookies", "book");
             Do("call InventarManager.removeItemForName coat");
-            Assert.Equal("chalk book cookies book - -", Cells());
+            Assert.Equal("chalk book cookies book", Cells());
             Assert.Equal(new[] { "chalk", "book", "cookies", "book" }, World.Inventory.itemNames);
 
             // Only the first of two items of a name is used up.
             Do("call InventarManager.removeItemForName book");
-            Assert.Equal("chalk cookies book - - -", Cells());
+            Assert.Equal("chalk cookies book", Cells());
             Assert.Equal(new[] { "chalk", "cookies", "book" }, World.Inventory.itemNames);
 
             // A used-up item is handed out again with the new item's data.
             Pick("lockpick");
-            Assert.Equal("chalk cookies book lockpick - -", Cells());
+            Assert.Equal("chalk cookies book lockpick", Cells());
             DragAndDropItem lockpick = World.Inventory.cells[3].GetItem();
             Assert.Equal(5, lockpick.InteractMask);
             Assert.Equal("doorPickMix", lockpick.mixerKey);
@@ -116,12 +119,14 @@ namespace Game.Tests
             Do("call MYGameManager.startNewGameForEpisodeWithName ep1");
             Pick("chalk");
             World.Inventory.updateInventarFromListNames(new List<string> { "coat", "lockpick" });
-            Assert.Equal("coat lockpick - - - -", Cells());
+            Assert.Equal("coat lockpick", Cells());
             Assert.Equal(new[] { "coat", "lockpick" }, World.Inventory.itemNames);
 
-            World.Inventory.updateInventarFromListNames(new List<string> { "coat", "cap_tee", "cookies", "chalk", "lockpick", "book", "coat" });
+            // One name more than the bar holds.
+            List<string> names = Enumerable.Range(0, World.Inventory.cells.Count + 1).Select(i => i % 2 == 0 ? "coat" : "book").ToList();
+            World.Inventory.updateInventarFromListNames(names);
             World.Run();
-            Assert.Equal("coat cap_tee cookies chalk lockpick book", Cells());
+            Assert.Equal(string.Join(" ", names.SkipLast(1)), Cells());
             Assert.Contains("I can't carry any more.", Seen);
             Do("tap next");
 
@@ -129,7 +134,7 @@ namespace Game.Tests
             Do("call MYGameManager.loadLevelName ep1sc3");
             Start();
             Assert.Contains("Inventory: book, chalk", Seen);
-            Assert.Equal("book chalk - - - -", Cells());
+            Assert.Equal("book chalk", Cells());
             Assert.Equal(4, World.Inventory.cells[1].GetItem().InteractMask);
         }
     }
