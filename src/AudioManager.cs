@@ -34,7 +34,8 @@ public class AudioManager : MonoBehaviour
 
     /// <summary>
     /// Becomes true once the episode clip has finished loading, or at once when music is off, so a
-    /// repeat prepare call can report readiness.
+    /// repeat prepare call can report readiness. With music off no clip is fetched, so episodMusic
+    /// is cleared and a repeat call with music on loads it.
     /// </summary>
     private bool epMusicLoaded;
 
@@ -206,7 +207,7 @@ public class AudioManager : MonoBehaviour
     /// </summary>
     public void prepareForEpispde(string epName)
     {
-        if (ep_path == epName)
+        if (ep_path == epName && !(soundOn && epMusicLoaded && episodMusic == null))
         {
             if (soundOn)
             {
@@ -231,6 +232,7 @@ public class AudioManager : MonoBehaviour
         }
         else
         {
+            episodMusic = null;
             epMusicLoaded = true;
             MYGameManager.instance.afterMusicLoad();
         }

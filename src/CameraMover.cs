@@ -57,6 +57,9 @@ public class CameraMover : MonoBehaviour
     private void GoTo(Vector3 position)
     {
         elapsed = 0;
+        // Each move starts from where the camera is now.
+        positionCamera = transform.position;
+        sizeCamera = camera.orthographicSize;
         float x = position.x;
         float y = position.y;
         float z = transform.position.z;

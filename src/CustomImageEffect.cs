@@ -18,16 +18,23 @@ public class CustomImageEffect : MonoBehaviour
     // Called by camera to apply image effect
     void OnRenderImage(RenderTexture src, RenderTexture dst)
     {
-        // Without a material the frame is not blitted to dst.
+        // Without a material the frame is copied to dst unchanged.
         if (EffectMaterial != null)
         {
             Graphics.Blit(src, dst, EffectMaterial);
+        }
+        else
+        {
+            Graphics.Blit(src, dst);
         }
     }
 
     void Update()
     {
-        // This needs EffectMaterial set; unlike OnRenderImage, there is no null check here.
+        if (EffectMaterial == null)
+        {
+            return;
+        }
         EffectMaterial.SetFloat("_Magnitude", Magnitude);
         EffectMaterial.SetFloat("_SepiaIntensity", SepiaIntensivity);
     }

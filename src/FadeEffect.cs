@@ -18,11 +18,11 @@ public class FadeEffect : MonoBehaviour {
             float percentage = 1 / (duration / elapsedTime);
             if (startAlpha > endAlpha)
             {
-                canvas.alpha = startAlpha - percentage;
+                canvas.alpha = startAlpha - percentage * (startAlpha - endAlpha);
             }
             else
             {
-                canvas.alpha = startAlpha + percentage;
+                canvas.alpha = startAlpha + percentage * (endAlpha - startAlpha);
             }
             yield return new WaitForEndOfFrame();
         }

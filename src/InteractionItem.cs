@@ -108,8 +108,11 @@ public class InteractionItem : InteractionItemBase {
             }
             case InteractionItemType.Pickable:
             {
-                MYGameManager.instance.inventory.pickInventoryItemSilence(namePickItem, false);
-                ChangeActiveState(false);
+                // A full bar refuses the pick, and the object stays.
+                if (MYGameManager.instance.inventory.pickInventoryItemSilence(namePickItem, false))
+                {
+                    ChangeActiveState(false);
+                }
                 break;
             }
         }

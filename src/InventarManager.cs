@@ -112,7 +112,7 @@ public class InventarManager : MonoBehaviour
 			// For example, _cnt 2 and _max 5 show "2/5".
 			counterText.text = MYGameManager.instance.intStateForKey(cntKey) + "/" +
 				MYGameManager.instance.intStateForKey(maxKey);
-			counterText.transform.position = new Vector3(0, 0, 0);
+			counterText.transform.localPosition = new Vector3(0, 0, 0);
 		}
 
 		// The item goes into the first empty cell. If none is empty, it stays active and listed

@@ -135,9 +135,9 @@ public class TextBoxManager : MonoBehaviour
 			//if not complete loading text we show it finally
 			customMode = false;
 
-			// The running coroutine sees this on its next loop check and writes out the full line.
+			// The running coroutine sees this on its next loop check, writes out the full line and
+			// raises TextScrollCompleted.
 			CancelTyping = true;
-			TextScrollCompleted.Invoke ();
 		}
 	}
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public class dialogItem : MonoBehaviour {
+public class dialogItem {
 	public int[] rootNumbers;
 	public List<dialogQA> objects;
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public class dialogQA : MonoBehaviour {
+public class dialogQA {
 	public string quest;
 	public string responce;
 	public int[] variants;

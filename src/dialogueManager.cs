@@ -104,7 +104,7 @@ public class dialogueManager : MonoBehaviour {
 		currentDialogItem = item;
 		currentQA = null;
 		currentDialogIsEmpty = true;
-		dialogQA qq = currentDialogItem.objects [1];
+		dialogQA qq = currentDialogItem.objects [0];
 		if (qq == null) {
 			Debug.Log("dial.quest");
 			Debug.Log(qq.quest);

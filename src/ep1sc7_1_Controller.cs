@@ -125,8 +125,8 @@ public class ep1sc7_1_Controller : sceneControl
 
 
     /// <summary>
-    /// Subscribes to the lock's results before turning it on. Each handler removes itself, so
-    /// opening the lock again does not stack listeners.
+    /// Subscribes to the lock's results before turning it on. Closing the lock unsolved leaves them
+    /// subscribed, so they are removed first and opening the lock again does not stack them.
     /// </summary>
     void showLock()
     {
@@ -134,6 +134,8 @@ public class ep1sc7_1_Controller : sceneControl
         MYGameManager.instance.screenIsFree=false;
         codelocksound.Play();
         MYGameManager.instance.flagToExecute=true;
+        codeLock.codeWasCompleted.RemoveListener(codeUnlocked);
+        codeLock.codeWasBroken.RemoveListener(codeBroken);
         codeLock.codeWasCompleted.AddListener(codeUnlocked);
         codeLock.codeWasBroken.AddListener(codeBroken);
         codeLock.gameObject.SetActive(true);

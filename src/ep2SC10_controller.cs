@@ -97,6 +97,13 @@ public class ep2sc10_controller : MonoBehaviour
         MYGameManager.instance.loadLevelName("ep2sc15");
     }
 
+    // The text manager outlives the room, so leaving it mid-sequence must not leave these behind.
+    void OnDestroy()
+    {
+        MYGameManager.instance.textManager.DialogShowComplete.RemoveListener(afterShowLaptop);
+        MYGameManager.instance.textManager.DialogShowComplete.RemoveListener(afterMessage);
+    }
+
     public void ActivateTrumList()
     {
         if (MYGameManager.instance.chekStateForKey("afterCurse"))

@@ -74,17 +74,17 @@ public class ep3sc1_Controller : sceneControl {
             MYGameManager.instance.inventory.pickInventoryItemSilence("e3photo", true);
         }
 
-        // "wakeUped" turns entering this scene into a closing dialogue. The "hard" flag picks
-        // branch 1 or 2, then the scene jumps to ep3sc11.
+        // "wakeUped" turns entering this scene into the closing dialogue, autoDialLast. The "hard"
+        // flag picks branch 1 or 2, then the scene jumps to ep3sc11.
         if (MYGameManager.instance.chekStateForKey("wakeUped"))
         {
             if (MYGameManager.instance.chekStateForKey("hard"))
             {
-                MYGameManager.instance.textManager.showDialogueWithDialoguesTreee(autoDial, "1");
+                MYGameManager.instance.textManager.showDialogueWithDialoguesTreee(autoDialLast, "1");
             }
             else
             {
-                MYGameManager.instance.textManager.showDialogueWithDialoguesTreee(autoDial, "2"); ;
+                MYGameManager.instance.textManager.showDialogueWithDialoguesTreee(autoDialLast, "2"); ;
 
             }
 

@@ -124,7 +124,6 @@ public class ep3sc5_2_Controller : ep3VisitedScene
 
 	/// <summary>
 	/// Each event name is tested in its own if, not else-if, so one call can run several blocks.
-	/// The "receptGet" check below also runs for every event, including "char".
 	/// </summary>
 	public override void eventInvoked(string eventName)
 	{
@@ -155,9 +154,9 @@ public class ep3sc5_2_Controller : ep3VisitedScene
 				MYGameManager.instance.textManager.showDialogueWithDialoguesTreee(boilerMixError, "2");
 			}
 		}
-		// This runs for every event name, so any event before "receptGet" also shows the mix
-		// error.
-		if (!MYGameManager.instance.chekStateForKey("receptGet"))
+		// An ingredient before "receptGet" shows the mix error; "char" and "hairCowle" show
+		// their own.
+		if ((eventName == "socks" || eventName == "horseshoe" || eventName == "hair") && !MYGameManager.instance.chekStateForKey("receptGet"))
 		{
 			MYGameManager.instance.textManager.ShowErrorMixMessage();
 		}
@@ -262,8 +261,6 @@ public class ep3sc5_2_Controller : ep3VisitedScene
 				else
 				{
 					MYGameManager.instance.textManager.showDialogueWithDialoguesTreee(boilerMix, "0");
-					// This path adds makeWater a second time without a matching remove. makeWater
-					// never removes itself, so listeners can pile up on the shared event.
 					MYGameManager.instance.textManager.DialogShowComplete.AddListener(makeWater);
 				}
 			}
@@ -318,11 +315,9 @@ public class ep3sc5_2_Controller : ep3VisitedScene
 		StartCoroutine(magicLightAnim());
 	}
 
-	/// <summary>
-	/// Unlike the other callbacks, this one does not remove itself from DialogShowComplete.
-	/// </summary>
 	private void makeWater()
 	{
+		MYGameManager.instance.textManager.DialogShowComplete.RemoveListener(makeWater);
 		chekWatFire();
 	}
 

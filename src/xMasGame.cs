@@ -75,12 +75,12 @@ public class xMasGame : MonoBehaviour
     }
 
     /// <summary>
-    /// Resets the turn flags and cells, then starts the computer's opening move. It does not stop a
-    /// pending pauseTurn coroutine, so calling it during the computer's pause lets two moves be
-    /// scheduled.
+    /// Stops a pending computer move, resets the turn flags and cells, then starts the computer's
+    /// opening move.
     /// </summary>
     public void startNewGame()
     {
+        StopAllCoroutines();
         playerTurn = 1;
         firstTurn = true;
         secondTurn = true;

@@ -1,5 +1,6 @@
 // Stand-in for Unity's UnityEngine.Object: a name, destruction that makes the object compare equal
-// to null, and the static lookups the scripts call. There is no native side.
+// to null (as a component made with new, not by AddComponent, does), and the static lookups the
+// scripts call. There is no native side.
 namespace UnityEngine
 {
     public class Object
@@ -15,8 +16,8 @@ namespace UnityEngine
 
         public static bool operator ==(Object a, Object b)
         {
-            bool aNull = a is null || a.destroyed;
-            bool bNull = b is null || b.destroyed;
+            bool aNull = a is null || a.destroyed || a is Component { gameObject: null };
+            bool bNull = b is null || b.destroyed || b is Component { gameObject: null };
             if (aNull || bNull)
                 return aNull && bNull;
             return ReferenceEquals(a, b);
@@ -29,7 +30,7 @@ namespace UnityEngine
 
         public static implicit operator bool(Object o)
         {
-            return !(o is null) && !o.destroyed;
+            return !(o is null) && !o.destroyed && !(o is Component { gameObject: null });
         }
 
         public override bool Equals(object other)

@@ -70,6 +70,10 @@ namespace UnityEngine
 
     public static class Graphics
     {
+        public static void Blit(Texture source, RenderTexture dest)
+        {
+        }
+
         public static void Blit(Texture source, RenderTexture dest, Material mat)
         {
         }

@@ -52,6 +52,12 @@ namespace Game.Tests
             Do("call MYGameManager.startNewGameForEpisodeWithName ep1");
             Assert.Contains("Scene: ep1sc1 (no controller)", Seen);
             Assert.Null(World.Audio.episodeSource.clip);
+
+            // Music switched on: the same episode fetches its music.
+            PlayerPrefs.SetInt("sound", 1);
+            Do("call AudioManager.updateStatus", "call AudioManager.prepareForEpispde ep1");
+            Assert.Same(Resources.Load<AudioClip>("Audio/ep1"), World.Audio.episodeSource.clip);
+            Assert.True(World.Audio.episodeSource.isPlaying);
         }
 
         [Fact]

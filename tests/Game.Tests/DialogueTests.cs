@@ -166,6 +166,10 @@ namespace Game.Tests
             Assert.False(World.Choices.dialoguiePanel.activeSelf);
             Assert.False(World.Choices.Isactive);
 
+            Assert.Equal("Choices: [choice0] Hello.\n", Shows("call TextManager.showDialogueWithItem {\"array\":[{\"q\":\"Hello.\",\"r\":\"\",\"n\":[]}],\"tree\":[0]}"));
+            Do("tap choice0", "tap next");
+            Assert.False(World.Choices.Isactive);
+
             // A plain dialogue's choice goes to its tree again.
             Do("call TextManager.showDialogueWithDialogues dial", "tap next");
             Assert.Equal("Hero: A friend.\n", Shows("tap choice1"));

@@ -211,7 +211,9 @@ namespace Game.Tests
             Assert.True(Manager.chekStateForKey("hard"));
             Assert.Contains("Stranger: Ouch.", Seen);
 
-            Do(dialList, "wait 2", "tap next");
+            Do(dialList, "set autoDialLast {\"trees\":[{},{\"lines\":[{\"text\":\"Dawn at last.\",\"user\":\"0\"}]},{}]}", "wait 2");
+            Assert.EndsWith("Hero: Dawn at last.\n", Seen);
+            Do("tap next");
             Assert.Equal(new[] { "ep3sc1", "ep3sc2", "ep3sc5_1", "ep3sc4_3", "ep3sc9", "ep3sc5_1", "ep3sc9", "ep3sc1", "ep3sc11" }, Scenes());
         }
 

@@ -183,13 +183,35 @@ namespace Game.Tests
         public void TappedPickableGoesInTheBarAndStaysGone()
         {
             Do("call MYGameManager.startNewGameForEpisodeWithName ep2", "call MYGameManager.loadLevelName ep2sc3",
-                "set fuse {\"itemType\":0,\"namePickItem\":\"fuse\"}", "wait 2", "tap next", "tap fuse");
-            Assert.Contains("Inventory: fuse", Seen);
+                "set fuse {\"itemType\":0,\"namePickItem\":\"fuse\"}", "wait 2", "tap next");
+            // A full bar refuses it, and it stays.
+            for (int i = 0; i < World.Inventory.cells.Count; i++)
+                Do("call InventarManager.pickInventoryItemSilence lazarethKey true");
+            Do("tap fuse", "tap next");
+            Assert.Contains("I can't carry any more.", Seen);
+            Assert.True(World.Find("fuse").activeSelf);
+
+            Do("call InventarManager.removeItemForName lazarethKey", "tap fuse");
             Assert.Contains("New item: Fuse", Seen);
             Assert.False(World.Find("fuse").activeSelf);
 
             Do("tap next", "call MYGameManager.loadLevelName ep2sc3");
             Assert.False(World.Find("fuse").activeSelf);
+        }
+
+        [Fact]
+        public void PotTakesWaterAndFireBeforeTheRecipeAndItsBubblesStayOutOnceTheFireIsQuenched()
+        {
+            Do("call MYGameManager.startNewGameForEpisodeWithName ep3", "set ep3sc1_Controller.dialList [{},{},{},{},{},{},{},{}]",
+                "wait 2", "tap next", "call MYGameManager.loadLevelName ep3sc5_2", "wait 1",
+                "call MYGameManager.mixobjectWithKey water", "tap next", "call MYGameManager.mixobjectWithKey fire", "tap next");
+            Assert.DoesNotContain(MixError1, Seen);
+            Assert.True(World.Find("bubles").activeSelf);
+
+            Do("call MYGameManager.setStateForKey poitonReady true", "call MYGameManager.mixobjectWithKey water", "tap next");
+            Assert.False(World.Find("bubles").activeSelf);
+            Do("call ep3sc5_2_Controller.observePot", "tap next");
+            Assert.False(World.Find("bubles").activeSelf);
         }
 
         [Fact]

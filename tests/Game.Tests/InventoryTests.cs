@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -77,7 +78,12 @@ namespace Game.Tests
                 "set ep3sc1_Controller.dialList [{},{},{},{},{},{},{},{}]", "wait 0.1", "tap next");
             Assert.Equal(6, Manager.intStateForKey("e3invBook_max"));
             Do("call MYGameManager.loadLevelName ep3sc7");
+            // The book reuses a used-up item that stayed where its cell was.
+            World.Inventory.InventarPanel.transform.position = new Vector3(300f, -500f, 0f);
+            Pick("e3card");
+            Do("call InventarManager.removeItemForName e3card");
             Pick("e3invBook");
+            Assert.Equal(new Vector3(300f, -500f, 0f), World.Inventory.counterText.transform.position);
             Assert.True(World.Inventory.counterText.gameObject.activeSelf);
             Assert.Equal("0/6", World.Inventory.counterText.text);
 

@@ -41,7 +41,7 @@ namespace Game.Tests
             Do("call MYGameManager.startNewGameForEpisodeWithName ep1", "call MYGameManager.loadLevelName ep1sc7_1",
                 "add buttonsParent codeButtons 3", "add buttonsParent Animator",
                 "add buttonsParent0 Button", "add buttonsParent1 Button", "add buttonsParent2 Button",
-                "set dial " + Trees("A lock.|codeLock", "Locked.", "Opened.", "Broken."));
+                "set dial " + Trees("A lock.|codeLock", "Locked.", "Opened.|opened", "Broken."));
         }
 
         private bool[] LockButtons()
@@ -55,9 +55,14 @@ namespace Game.Tests
             SetUpCodeLock();
             Do("call ep1sc7_1_Controller.doorClicked_2", "tap next");
             Assert.Contains("Hero: Locked.", Seen);
-            Do("call ep1sc7_1_Controller.pickBook", "tap next",
+            int opened = 0;
+            World.Text.trigeredEvent.AddListener(key => opened += key == "opened" ? 1 : 0);
+            // Closed unsolved and opened again, it still answers once.
+            Do("call ep1sc7_1_Controller.pickBook", "tap next", "call ep1sc7_2_code.closeTaped",
+                "call ep1sc7_1_Controller.pickBook", "tap next",
                 "tap buttonsParent0", "tap buttonsParent1", "tap buttonsParent2");
             Assert.Contains("Hero: Opened.", Seen);
+            Assert.Equal(1, opened);
             Assert.True(Manager.chekStateForKey("lockUnlocked"));
             Assert.False(Active("codeLock"));
             Assert.True(Active("openedDoor") && Active("greensign"));
@@ -328,6 +333,14 @@ namespace Game.Tests
             Assert.Empty(Pieces(2));
             Assert.Single(Pieces(1));
             Assert.Contains(Pieces(1)[0], Centre);
+
+            // A new game while the computer is thinking: its pending move is dropped.
+            xMasGame board = Find<xMasGame>("minGame");
+            board.tapedCell(Cell(0));
+            board.startNewGame();
+            Do("wait 1.2");
+            Assert.Single(Pieces(1));
+            Assert.Empty(Pieces(2));
         }
 
         [Fact]

@@ -40,7 +40,11 @@ namespace Game.Tests
 
             Do("add target SpriteRenderer");
             World.Find("target").transform.position = new Vector3(30f, -40f, 0f);
-            Do("call CameraMover.GoToTarget target", "wait 1");
+            // The second move starts where the first one ended.
+            Do("call CameraMover.GoToTarget target");
+            Assert.InRange(camera.transform.position.x, 1000f, 1612.8f);
+            Assert.Equal(0.8f, camera.orthographicSize, 3);
+            Do("wait 1");
             Assert.Equal(30f, camera.transform.position.x, 3);
             Assert.Equal(-40f, camera.transform.position.y, 3);
         }
@@ -87,6 +91,11 @@ namespace Game.Tests
             World.Run(0.3f, false);
             Assert.Equal(1f, group.alpha);
 
+            // A partial fade stays between its two ends.
+            Manager.StartCoroutine(FadeEffect.FadeCanvas(group, 1f, 0.5f, 1f));
+            World.Run(0.5f, false);
+            Assert.InRange(group.alpha, 0.7f, 0.8f);
+
             // The game's caption: shown, faded out, hidden and made opaque again.
             Do("call MYGameManager.showTextAndFade Later");
             Assert.Contains("[caption] Later", Seen);
@@ -97,7 +106,8 @@ namespace Game.Tests
         [Fact]
         public void CustomImageEffectPassesItsSettingsToTheMaterial()
         {
-            Do("add effect CustomImageEffect");
+            // With no material yet it does nothing.
+            Do("add effect CustomImageEffect", "wait 0.1");
             Material material = new Material();
             World.Find("effect").GetComponent<CustomImageEffect>().EffectMaterial = material;
             Do("set effect {\"Magnitude\":0.05,\"SepiaIntensivity\":0.25}", "wait 0.1");

@@ -15,12 +15,15 @@ namespace Game.Tests
             Do("tap next");
             Assert.True(Manager.screenIsFree);
 
+            int scrolled = 0;
+            World.TextBox.TextScrollCompleted.AddListener(() => scrolled++);
             World.Text.ShowTextMessageFromHero("Hello");
             World.Run(0.04f, false);
             Assert.InRange(World.TextBox.m_TextComponent.maxVisibleCharacters, 1, 3);
             World.TextBox.nextButtonTaped();
             World.Run(0.04f, false);
             Assert.Equal(5, World.TextBox.m_TextComponent.maxVisibleCharacters);
+            Assert.Equal(1, scrolled);
             Assert.True(World.TextBox.textbox.activeSelf);
             Assert.False(Manager.screenIsFree);
             World.TextBox.nextButtonTaped();
