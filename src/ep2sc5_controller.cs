@@ -40,14 +40,14 @@ public class ep2sc5_controller : MonoBehaviour
 
     public void ActivateFuseBox()
     {
-        if (MYGameManager.instance.chekMissionState(4, inActiveState: false))
+        if (MYGameManager.instance.chekMissionState(4, false))
         {
         }
         // fuseGetedBox is set before the dialogue so the box gives a fuse only once.
         if (!MYGameManager.instance.chekStateForKey("fuseGetedBox"))
         {
             yashik.Play();
-            MYGameManager.instance.setStateForKey("fuseGetedBox", value: true);
+            MYGameManager.instance.setStateForKey("fuseGetedBox", true);
             MYGameManager.instance.textManager.showDialogueWithDialogues(fuseLoot);
             MYGameManager.instance.textManager.DialogShowComplete.AddListener(afterDial);
         }

@@ -29,7 +29,7 @@ public class ep2sc6_1_controller : sceneControl
     {
         if (!MYGameManager.instance.chekStateForKey("sc6_1auto"))
         {
-            MYGameManager.instance.setStateForKey("sc6_1auto", value: true);
+            MYGameManager.instance.setStateForKey("sc6_1auto", true);
             MYGameManager.instance.textManager.showDialogueWithDialogues(startDial);
         }
     }
@@ -180,7 +180,7 @@ public class ep2sc6_1_controller : sceneControl
         // Captain door unlock sets the flag, plays the key line and moves to ep2sc9.
         if (eventName == "captainUnlock")
         {
-            MYGameManager.instance.setStateForKey("captainOpened", value: true);
+            MYGameManager.instance.setStateForKey("captainOpened", true);
             MYGameManager.instance.textManager.showDialogueWithDialogues(keychekTrue);
             MYGameManager.instance.loadLevelName("ep2sc9");
         }

@@ -41,13 +41,13 @@ public class ep2sc6_2_controller : sceneControl
         if (MYGameManager.instance.chekStateForKey("blodDrinked")
             && !MYGameManager.instance.chekStateForKey("sc6_2auto"))
         {
-            MYGameManager.instance.setStateForKey("sc6_2auto", value: true);
+            MYGameManager.instance.setStateForKey("sc6_2auto", true);
             MYGameManager.instance.textManager.showDialogueWithDialogues(startDial);
         }
         if (MYGameManager.instance.chekStateForKey("flintGetOnBoard")
             && !MYGameManager.instance.chekStateForKey("afterGetFlint"))
         {
-            MYGameManager.instance.setStateForKey("afterGetFlint", value: true);
+            MYGameManager.instance.setStateForKey("afterGetFlint", true);
             MYGameManager.instance.textManager.showDialogueWithDialogues(afterGetFlint);
         }
     }
@@ -164,12 +164,12 @@ public class ep2sc6_2_controller : sceneControl
         // key_special opens the door for good and uses up the card.
         if (eventName == "key_mix")
         {
-            MYGameManager.instance.setStateForKey("lazarethOpened", value: true);
+            MYGameManager.instance.setStateForKey("lazarethOpened", true);
         }
         if (eventName == "key_special")
         {
             openDoor.Play();
-            MYGameManager.instance.setStateForKey("specialDoorOpened", value: true);
+            MYGameManager.instance.setStateForKey("specialDoorOpened", true);
             MYGameManager.instance.inventory.removeItemForName("cardkey");
         }
     }

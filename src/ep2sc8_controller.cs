@@ -30,7 +30,7 @@ public class ep2sc8_controller : sceneControl
     {
         if (!MYGameManager.instance.chekStateForKey("mafonSee"))
         {
-            MYGameManager.instance.setStateForKey("mafonSee", value: true);
+            MYGameManager.instance.setStateForKey("mafonSee", true);
             MYGameManager.instance.textManager.showDialogueWithDialogues(dialMafon);
         }
         else

@@ -38,7 +38,7 @@ namespace SceneControllers
             uiBlocker = false;
             if (!MYGameManager.instance.chekStateForKey("cat_animated"))
             {
-                MYGameManager.instance.setStateForKey("cat_animated", value: true);
+                MYGameManager.instance.setStateForKey("cat_animated", true);
                 startAutoDuial();
             }
         }
@@ -127,7 +127,7 @@ namespace SceneControllers
             // First click gives lazarethKey once; later clicks reuse objectClicked(0).
             if (!MYGameManager.instance.chekStateForKey("lazarethKeyGet"))
             {
-                MYGameManager.instance.setStateForKey("lazarethKeyGet", value: true);
+                MYGameManager.instance.setStateForKey("lazarethKeyGet", true);
                 MYGameManager.instance.textManager.showDialogueWithDialoguesTreee(GetKey, "0");
                 MYGameManager.instance.inventory.pickInventoryItemSilence("lazarethKey", false);
             }
@@ -192,9 +192,9 @@ namespace SceneControllers
         {
             MYGameManager.instance.textManager.DialogShowComplete.RemoveListener(startCatReturn);
             MYGameManager.instance.inventory.removeItemForName("sausage");
-            MYGameManager.instance.setStateForKey("catarinaGetOnBoard", value: true);
+            MYGameManager.instance.setStateForKey("catarinaGetOnBoard", true);
             catarinaOnCubric.ChangeActiveState(false);
-            catReturn.SetActive(value: true);
+            catReturn.SetActive(true);
             StartCoroutine(catanimRet());
         }
 
