@@ -361,10 +361,8 @@ public class ep3sc5_2_Controller : ep3VisitedScene
 		mixPot.Play();
 		while (i < 10)
 		{
-			Color c = steamRend.color;
-			float nr = c.r + dr;
-			Color c2 = steamRend.color;
-			float ng = c2.g + dg;
+			float nr = steamRend.color.r + dr;
+			float ng = steamRend.color.g + dg;
 			float nb = steamRend.color.b + db;
 			Color novColor = new Color(nr, ng, nb);
 			steamRend.color = novColor;

@@ -185,11 +185,7 @@ public class InteractStateObject : InteractionItemBase
         {
             audioSource.Play();
         }
-        if (myAnimator == null)
-        {
-
-        }
-        else
+        if (myAnimator != null)
         {
             if (currentSt.animate)
             {

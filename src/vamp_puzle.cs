@@ -41,13 +41,13 @@ public class vamp_puzle : MonoBehaviour
         {
             for (int x = 0; x < 4; x++)
             {
-                int codArrey = (int)puzleArray1[y, x];
+                int codArrey = puzleArray1[y, x];
                 if (codArrey >= 0)
                 {
                     Debug.Log(codArrey);
                     // Tile numbers index the children of puzleParent in hierarchy order.
                     Transform goP = puzleArray[codArrey];
-                    goP.localPosition = new Vector3((float)(100 * x), (float)(-100 * y), -1.1f);
+                    goP.localPosition = new Vector3(100 * x, -100 * y, -1.1f);
                 }
                 else // = -1
                 {
@@ -72,7 +72,7 @@ public class vamp_puzle : MonoBehaviour
    
 
 
-        int codArrey = (int)puzleArray1[free_y1, free_x1];
+        int codArrey = puzleArray1[free_y1, free_x1];
 
         if (codArrey < 0)
             return;
