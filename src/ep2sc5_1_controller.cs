@@ -81,10 +81,9 @@ public class ep2sc5_1_controller : sceneControl
         myButton.onClick.AddListener(butonClick);
         for (int i = 0; i < titlelist.Count; i++)
         {
-            Text text = titlelist[i];
             // Title i gets key "e2sc5_1_c_" + i, so titlelist order must match the key numbering,
             // e.g. index 0 reads "e2sc5_1_c_0".
-            text.text = Localization.Get("e2sc5_1_c_" + i);
+            titlelist[i].text = Localization.Get("e2sc5_1_c_" + i);
         }
     }
 
@@ -96,18 +95,18 @@ public class ep2sc5_1_controller : sceneControl
     {
         // Generator score counts two conditions: fuse genF1 not taken and fuse genF2 set. 0 shows
         // error, 1 shows 50%, 2 shows 100%.
-        int num = 0;
+        int generatorScore = 0;
         if (!MYGameManager.instance.chekStateForKey("genF1_get"))
         {
-            num++;
+            generatorScore++;
         }
 
         if (MYGameManager.instance.chekStateForKey("genF2_set"))
         {
-            num++;
+            generatorScore++;
         }
 
-        switch (num)
+        switch (generatorScore)
         {
             case 0:
                 statusList[2].text = Localization.Get("e2sc5_1_c_error");
@@ -133,7 +132,7 @@ public class ep2sc5_1_controller : sceneControl
             statusList[0].text = "99%";
             // Fuse rows read 99% whenever a fuse is present but turn green only once the generator
             // score reaches 2.
-            statusList[0].color = ((num == 2) ? truColor : errColor);
+            statusList[0].color = generatorScore == 2 ? truColor : errColor;
         }
 
         if (!MYGameManager.instance.chekStateForKey("fuse2_seted"))
@@ -144,7 +143,7 @@ public class ep2sc5_1_controller : sceneControl
         else
         {
             statusList[1].text = "99%";
-            statusList[1].color = ((num == 2) ? truColor : errColor);
+            statusList[1].color = generatorScore == 2 ? truColor : errColor;
         }
 
         if (!MYGameManager.instance.chekStateForKey("fuseInGenGeted"))
@@ -227,7 +226,7 @@ public class ep2sc5_1_controller : sceneControl
     public void closeConsole()
     {
         blockTaping = false;
-        screen.SetActive(value: false);
+        screen.SetActive(false);
         if (!tapingMode)
         {
             return;
@@ -238,7 +237,7 @@ public class ep2sc5_1_controller : sceneControl
         {
             if (!MYGameManager.instance.chekStateForKey("pompaActanim"))
             {
-                MYGameManager.instance.setStateForKey("pompaActanim", value: true);
+                MYGameManager.instance.setStateForKey("pompaActanim", true);
                 StartCoroutine(animateFix());
             }
             return;
@@ -313,7 +312,7 @@ public class ep2sc5_1_controller : sceneControl
         Debug.Log(" ActivateConsole");
         if (MYGameManager.instance.chekStateForKey("genRepair"))
         {
-            MYGameManager.instance.setStateForKey("consoleAfterGenerat", value: true);
+            MYGameManager.instance.setStateForKey("consoleAfterGenerat", true);
         }
         // Both branches call showDial, so pompaView has no effect here.
         if (!MYGameManager.instance.chekStateForKey("pompaView"))
@@ -338,7 +337,7 @@ public class ep2sc5_1_controller : sceneControl
     {
         if (!MYGameManager.instance.chekStateForKey("consoleView"))
         {
-            MYGameManager.instance.setStateForKey("consoleView", value: true);
+            MYGameManager.instance.setStateForKey("consoleView", true);
             MYGameManager.instance.textManager.showDialogueWithDialogues(tablo0);
             MYGameManager.instance.textManager.DialogShowComplete.AddListener(afterView);
         }
@@ -368,20 +367,17 @@ public class ep2sc5_1_controller : sceneControl
     public void ActivateConsole1()
     {
         tapingMode = false;
-        tapingInfo.SetActive(value: false);
-        status.SetActive(value: true);
+        tapingInfo.SetActive(false);
+        status.SetActive(true);
         statusChek();
-        MYGameManager.instance.setStateForKey("needFixGen", value: true);
+        MYGameManager.instance.setStateForKey("needFixGen", true);
         MYGameManager.instance.chekMissionState(1);
-        if (MYGameManager.instance.chekMissionState(2))
-        {
-        }
-        else
+        if (!MYGameManager.instance.chekMissionState(2))
         {
             MYGameManager.instance.chekMissionState(6);
         }
         dialCounter = 0;
-        screen.SetActive(value: true);
+        screen.SetActive(true);
         panel.Play();
     }
 
@@ -432,19 +428,19 @@ public class ep2sc5_1_controller : sceneControl
             MYGameManager.instance.textManager.DialogShowComplete.AddListener(showNwxtstat);
             return;
         }
-        int num = 0;
+        int generatorScore = 0;
         if (!MYGameManager.instance.chekStateForKey("genF1_get"))
         {
-            num++;
+            generatorScore++;
         }
 
         if (MYGameManager.instance.chekStateForKey("genF2_set"))
         {
-            num++;
+            generatorScore++;
         }
         // Generator score as in statusChek; below 2 the pump attempt line is tryEnablePomp
         // whatever the fuses say.
-        if (num < 2)
+        if (generatorScore < 2)
         {
             infoConsole.Add(GeneratorFalse);
         }
@@ -462,30 +458,24 @@ public class ep2sc5_1_controller : sceneControl
             infoConsole.Add(EngineFalse);
         }
 
-        if (num < 2)
+        if (generatorScore < 2)
         {
             infoConsole.Add(tryEnablePomp);
         }
         else
         {
             // Fuse score: fuse1 not taken plus fuse2 set, 0 to 2.
-            int num2 = 0;
-            if (MYGameManager.instance.chekStateForKey("fuse1_geted"))
+            int fuseScore = 0;
+            if (!MYGameManager.instance.chekStateForKey("fuse1_geted"))
             {
-            }
-            else
-            {
-                num2++;
+                fuseScore++;
             }
 
-            if (!MYGameManager.instance.chekStateForKey("fuse2_seted"))
+            if (MYGameManager.instance.chekStateForKey("fuse2_seted"))
             {
+                fuseScore++;
             }
-            else
-            {
-                num2++;
-            }
-            switch (num2)
+            switch (fuseScore)
             {
                 case 0:
                     infoConsole.Add(tryEnablePomp);
@@ -499,7 +489,7 @@ public class ep2sc5_1_controller : sceneControl
                     // closeConsole starts the repair animation and nothing is queued.
                     if (!MYGameManager.instance.chekStateForKey("pompaAct"))
                     {
-                        MYGameManager.instance.setStateForKey("pompaAct", value: true);
+                        MYGameManager.instance.setStateForKey("pompaAct", true);
                         closeConsole();
                         return;
                     }
@@ -536,12 +526,12 @@ public class ep2sc5_1_controller : sceneControl
     private IEnumerator animateFix()
     {
         MYGameManager.instance.screenIsFree = false;
-        MYGameManager.instance.setStateForKey("pompaActivated", value: true);
+        MYGameManager.instance.setStateForKey("pompaActivated", true);
         waterWater.enabled = false;
-        water.SetBool("fix", value: true);
-        FXGradient.gameObject.SetActive(value: false);
-        alarm1.gameObject.SetActive(value: false);
-        alarm2.gameObject.SetActive(value: false);
+        water.SetBool("fix", true);
+        FXGradient.gameObject.SetActive(false);
+        alarm1.gameObject.SetActive(false);
+        alarm2.gameObject.SetActive(false);
         yield return new WaitForSeconds(4.2f);
         MYGameManager.instance.screenIsFree = true;
         MYGameManager.instance.textManager.showDialogueWithDialogues(allFixed);
