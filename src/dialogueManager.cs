@@ -115,7 +115,7 @@ public class dialogueManager : MonoBehaviour {
 	public void clickedButton(Button button){
 		// Button index from its tag, e.g. tag "2" selects the third child button.
 		int number = int.Parse(button.tag);
-		int num = 0;
+		int qaIndex = 0;
 		// A null currentDialogItem means a plain list is showing; the index goes to DialogClicked
 		// listeners.
 		if (currentDialogItem == null) {
@@ -128,12 +128,12 @@ public class dialogueManager : MonoBehaviour {
 		}
 		else {
 			if(currentDialogIsEmpty == true){
-				num = currentDialogItem.rootNumbers [number];
+				qaIndex = currentDialogItem.rootNumbers [number];
 			}
 			else {
-				num = currentQA.variants [number];
+				qaIndex = currentQA.variants [number];
 			}
-			currentQA = currentDialogItem.objects[num];
+			currentQA = currentDialogItem.objects[qaIndex];
 			currentDialogIsEmpty = false;
 			// An empty response shows only the question line.
 			if(currentQA.responce.Length > 0){

@@ -27,9 +27,9 @@ public class ep1sc7_2_code : MonoBehaviour
             countToBroken=120;
             foreach(Transform b in buttonsParent.transform)
             {
-                codeButtons perem =b.GetComponentInChildren<codeButtons>();
-                perem.butonTaped.AddListener(()=>{chekAllButtons();});
-                codeButtonsArray.Add(perem);
+                codeButtons button =b.GetComponentInChildren<codeButtons>();
+                button.butonTaped.AddListener(()=>{chekAllButtons();});
+                codeButtonsArray.Add(button);
             }
         }
 

@@ -31,28 +31,28 @@ public class ep2sc13_controller : sceneControl
     /// boxesList holds the closed box sprites at indices 0–2 and their open contents at indices
     /// 3–5, so entry n+3 pairs with box n.
     /// </summary>
-    public void ActivateItem(int doorNumber)
+    public void ActivateItem(int boxNumber)
     {
-        GameObject dorSprite = boxesList[doorNumber];
+        GameObject boxSprite = boxesList[boxNumber];
         // The opened state is stored under the object name plus "_act", so a box opens only once
         // and stays open in the saved state.
-        string eventKey = dorSprite.name + "_act";
+        string eventKey = boxSprite.name + "_act";
         if (!MYGameManager.instance.chekStateForKey(eventKey))
         {
             trapka.Play();
             MYGameManager.instance.setStateForKey(eventKey, true);
-            dorSprite.GetComponent<simpleAnim>().startAnimation();
-            MYGameManager.instance.setStateObjectForKey(dorSprite, false);
-            GameObject pic = boxesList[doorNumber + 3];
+            boxSprite.GetComponent<simpleAnim>().startAnimation();
+            MYGameManager.instance.setStateObjectForKey(boxSprite, false);
+            GameObject pic = boxesList[boxNumber + 3];
             MYGameManager.instance.setStateObjectForKey(pic, true);
         }
         // These are enabled on every click, not only the first one, so the statue and safe stay
         // interactive after a reload.
-        if (doorNumber == 1)
+        if (boxNumber == 1)
         {
             statuse.ChangeActiveState(true);
         }
-        if (doorNumber == 2)
+        if (boxNumber == 2)
         {
             safe.ChangeActiveState(true);
         }

@@ -109,20 +109,18 @@ public class ep2sc14_controller : sceneControl
 
     public bool chekAllDoor()
     {
-        // The local names do not match their key strings; what counts is the three flag strings
-        // being checked.
-        string starpomD = "keykatarina_comDor";
-        string lazaretD = "keystarpom_comDor";
-        string kaputD = "lazarethKey_comDor";
+        string katarinaD = "keykatarina_comDor";
+        string starpomD = "keystarpom_comDor";
+        string lazaretD = "lazarethKey_comDor";
+        if (!MYGameManager.instance.chekStateForKey(katarinaD))
+        {
+            return false;
+        }
         if (!MYGameManager.instance.chekStateForKey(starpomD))
         {
             return false;
         }
         if (!MYGameManager.instance.chekStateForKey(lazaretD))
-        {
-            return false;
-        }
-        if (!MYGameManager.instance.chekStateForKey(kaputD))
         {
             return false;
         }

@@ -287,12 +287,12 @@ public class ep2sc4_Controller : sceneControl {
     /// needSteam, the fuse is given and the pump breaks. If the pump is not repaired, only the fuse
     /// is given.
     /// </summary>
-    private IEnumerator getFuseAnimate(GameObject sparks1)
+    private IEnumerator getFuseAnimate(GameObject fuseSparks)
     {
         MYGameManager.instance.screenIsFree = false;
-        sparks1.SetActive(true);
+        fuseSparks.SetActive(true);
         yield return new WaitForSeconds(0.5f);
-        sparks1.SetActive(false);
+        fuseSparks.SetActive(false);
         MYGameManager.instance.screenIsFree = true;
         if (MYGameManager.instance.chekStateForKey("pompaRepair"))
         {

@@ -270,11 +270,11 @@ public class ep3sc1_Controller : sceneControl {
     /// topic keys.
     /// </summary>
     Dialogues dialForKey(string key) {
-        foreach (dialKey var in dialList)
+        foreach (dialKey pair in dialList)
         {
-            if (key == var.key)
+            if (key == pair.key)
             {
-                return var.value;
+                return pair.value;
             }
         }
         return null;

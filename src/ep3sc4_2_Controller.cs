@@ -45,8 +45,8 @@ public class ep3sc4_2_Controller : sceneControl
                 // Codes 1..4 map to shelf dialogue keys "0".."3"; for example code 3 plays key
                 // "2".
                 int k = kk - 1;
-                string bb = k.ToString();
-                MYGameManager.instance.textManager.showDialogueWithDialoguesTreee(stelag, bb);
+                string dialogKey = k.ToString();
+                MYGameManager.instance.textManager.showDialogueWithDialoguesTreee(stelag, dialogKey);
 
                 break;
 

@@ -20,8 +20,8 @@ public class ep3sc5_1_Controller : ep3VisitedScene
 
             // After at least nine recorded visits the first hint plays once and find_0 stops it
             // repeating.
-            int aa = MYGameManager.instance.intStateForKey("visit");
-            if (aa >= 9)
+            int visitCount = MYGameManager.instance.intStateForKey("visit");
+            if (visitCount >= 9)
             {
                 MYGameManager.instance.replicas.activateReplicaNumber(0);
                 MYGameManager.instance.setStateForKey("find_0", true);

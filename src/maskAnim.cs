@@ -8,11 +8,11 @@ public class maskAnim : MonoBehaviour
 
 	public Sprite[] sprites;
 
-	SpriteMask ss;
+	SpriteMask spriteMask;
 
 	void Start()
 	{
-		ss = GetComponent<SpriteMask>();
+		spriteMask = GetComponent<SpriteMask>();
 	}
 
 	void Update()
@@ -34,7 +34,7 @@ public class maskAnim : MonoBehaviour
 				curSprite = 0;
 			}
 
-			ss.sprite = sprites[curSprite];
+			spriteMask.sprite = sprites[curSprite];
 		}
 	}
 }

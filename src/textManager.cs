@@ -76,9 +76,9 @@ public class TextManager : MonoBehaviour
         userData = JsonUtility.FromJson<UsersInfo>(userInfoString);
 
         Sprite[] allAvatars = Resources.LoadAll<Sprite>("UsersData/" + epName + "/UserIcons");
-        foreach (var i in allAvatars)
+        foreach (var sprite in allAvatars)
         {
-            dictSprites.Add(i.name, i);
+            dictSprites.Add(sprite.name, sprite);
         }
     }
 

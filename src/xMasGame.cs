@@ -132,9 +132,9 @@ public class xMasGame : MonoBehaviour
         {
             gameOVer = true;
             var list = getWinnerList(2);
-            foreach (var obj in list)
+            foreach (var winnerCell in list)
             {
-                obj.SetColored(true);
+                winnerCell.SetColored(true);
             }
             WinEvent.Invoke();
             return;
@@ -167,8 +167,8 @@ public class xMasGame : MonoBehaviour
         for (int j = 0; j < ColumnLength; j++)
             for (int k = 0; k < RowHeight; k++)
             {
-                var cellWolf = puzleArray[j, k];
-                if (cellWolf.state == 0)
+                var cell = puzleArray[j, k];
+                if (cell.state == 0)
                     return false;
             }
 
@@ -208,9 +208,9 @@ public class xMasGame : MonoBehaviour
             {
                 gameOVer = true;
                 var list = getWinnerList(1);
-                foreach (var obj in list)
+                foreach (var winnerCell in list)
                 {
-                    obj.SetColored(true);
+                    winnerCell.SetColored(true);
                 }
                 LoseEvent.Invoke();
                 return;
@@ -364,7 +364,7 @@ public class xMasGame : MonoBehaviour
         
         // The value 5 is the last index. Anti-diagonal cells are reached as [k, 5 - k], so the row
         // rises as the column falls.
-        var columnLength = ColumnLength - 1;
+        var lastIndex = ColumnLength - 1;
         
         
         
@@ -395,7 +395,7 @@ public class xMasGame : MonoBehaviour
             xMasGameCell emptyCell = null;
             for (var k = j; k < 4 + j; k++)
             {
-                var retCelldo = puzleArray[k, columnLength-k];
+                var retCelldo = puzleArray[k, lastIndex-k];
                 if (retCelldo.state == playNum)
                     playerMaximalCout++;
                 if (retCelldo.state == 0)
@@ -434,7 +434,7 @@ public class xMasGame : MonoBehaviour
             xMasGameCell emptyCell = null;
             for (var k = j; k < 4 + j; k++)
             {
-                var retCelldo = puzleArray[k, columnLength-(1+k)];
+                var retCelldo = puzleArray[k, lastIndex-(1+k)];
                 if (retCelldo.state == playNum)
                     playerMaximalCout++;
                 if (retCelldo.state == 0)
@@ -473,7 +473,7 @@ public class xMasGame : MonoBehaviour
             xMasGameCell emptyCell = null;
             for (var k = j; k < 4 + j; k++)
             {
-                var retCelldo = puzleArray[k + 1, columnLength - k];
+                var retCelldo = puzleArray[k + 1, lastIndex - k];
                 if (retCelldo.state == playNum)
                     playerMaximalCout++;
                 if (retCelldo.state == 0)
@@ -512,7 +512,7 @@ public class xMasGame : MonoBehaviour
             xMasGameCell emptyCell = null;
             for (var k = j; k < 4 + j; k++)
             {
-                var retCelldo = puzleArray[k, columnLength-(2 + k)];
+                var retCelldo = puzleArray[k, lastIndex-(2 + k)];
                 if (retCelldo.state == playNum)
                     playerMaximalCout++;
                 if (retCelldo.state == 0)
@@ -552,7 +552,7 @@ public class xMasGame : MonoBehaviour
             xMasGameCell emptyCell = null;
             for (var k = j; k < 4 + j; k++)
             {
-                var retCelldo = puzleArray[k + 2, columnLength - k];
+                var retCelldo = puzleArray[k + 2, lastIndex - k];
                 if (retCelldo.state == playNum)
                     playerMaximalCout++;
                 if (retCelldo.state == 0)
@@ -626,7 +626,7 @@ public class xMasGame : MonoBehaviour
         }
         
         
-        var columnLength = ColumnLength - 1;
+        var lastIndex = ColumnLength - 1;
         // левая диагональ  
         for (int j =0; j < 3; j++)
         {
@@ -654,7 +654,7 @@ public class xMasGame : MonoBehaviour
             var playerMaximalCout = 0;
             for (var k = j; k < 4 + j; k++)
             {
-                var retCelldo = puzleArray[k, columnLength-k];
+                var retCelldo = puzleArray[k, lastIndex-k];
                 if (retCelldo.state == numberPlayer)
                 {
                     retList.Add(retCelldo);
@@ -695,7 +695,7 @@ public class xMasGame : MonoBehaviour
             var playerMaximalCout = 0;
             for (var k = j; k < 4 + j; k++)
             {
-                var retCelldo = puzleArray[k, columnLength-(1+k)];
+                var retCelldo = puzleArray[k, lastIndex-(1+k)];
                 if (retCelldo.state == numberPlayer)
                 {
                     retList.Add(retCelldo);
@@ -736,7 +736,7 @@ public class xMasGame : MonoBehaviour
             var playerMaximalCout = 0;
             for (var k = j; k < 4 + j; k++)
             {
-                var retCelldo = puzleArray[k + 1, columnLength - k];
+                var retCelldo = puzleArray[k + 1, lastIndex - k];
                 if (retCelldo.state == numberPlayer)
                 {
                     retList.Add(retCelldo);
@@ -777,7 +777,7 @@ public class xMasGame : MonoBehaviour
             var playerMaximalCout = 0;
             for (var k = j; k < 4 + j; k++)
             {
-                var retCelldo = puzleArray[k, columnLength-(2 + k)];
+                var retCelldo = puzleArray[k, lastIndex-(2 + k)];
                 if (retCelldo.state == numberPlayer)
                 {
                     retList.Add(retCelldo);
@@ -818,7 +818,7 @@ public class xMasGame : MonoBehaviour
             var playerMaximalCout = 0;
             for (var k = j; k < 4 + j; k++)
             {
-                var retCelldo = puzleArray[k + 2, columnLength - k];
+                var retCelldo = puzleArray[k + 2, lastIndex - k];
                 if (retCelldo.state == numberPlayer)
                 {
                     retList.Add(retCelldo);
@@ -1064,25 +1064,25 @@ public class xMasGame : MonoBehaviour
 
             // On the move's own row and column, cells crossing both loops gain one priority from
             // each. Occupied cells, including the move's own cell, are skipped.
-            var cellWolf = puzleArray[i, cell.adres.y];
-            if (cellWolf.state == 0)
-                cellWolf.priority++;
+            var lineCell = puzleArray[i, cell.adres.y];
+            if (lineCell.state == 0)
+                lineCell.priority++;
             
-            cellWolf = puzleArray[cell.adres.x, i];
-            if (cellWolf.state == 0)
-                cellWolf.priority++;
+            lineCell = puzleArray[cell.adres.x, i];
+            if (lineCell.state == 0)
+                lineCell.priority++;
         }
         
         // Cells on the same top-left to bottom-right diagonal share x - y. For example, cell (1,3)
         // gives -2, so the walk starts at (0,2) and covers 6 - 2 = 4 cells.
-        var myValue = cell.adres.x - cell.adres.y;
-        var diagLen = myValue;
+        var diagDiff = cell.adres.x - cell.adres.y;
+        var diagLen = diagDiff;
         var x1 = 0;
         var y1 = 0;
         
-        if (myValue < 0)
+        if (diagDiff < 0)
         {
-            diagLen = -myValue;
+            diagLen = -diagDiff;
             y1 = diagLen;
         }
         else
@@ -1095,9 +1095,9 @@ public class xMasGame : MonoBehaviour
         // leaves the board.
         for (var i = 0; i < ColumnLength - diagLen; i++)
         {
-            var cellWolf = puzleArray[i + x1, i + y1];
-            if (cellWolf.state == 0)
-                cellWolf.priority++;
+            var lineCell = puzleArray[i + x1, i + y1];
+            if (lineCell.state == 0)
+                lineCell.priority++;
         }
         
         //приоритет для другой диагонали
@@ -1110,9 +1110,9 @@ public class xMasGame : MonoBehaviour
             d_2_start_y = 5 - d_2_start_x;
             for (int i = 0; i <= d_2_start_y; i++)
             {
-                var cellWolf = puzleArray[5 - i, i + d_2_start_x];
-                if (cellWolf.state == 0)
-                    cellWolf.priority++;
+                var lineCell = puzleArray[5 - i, i + d_2_start_x];
+                if (lineCell.state == 0)
+                    lineCell.priority++;
             }
         }
         else
@@ -1123,9 +1123,9 @@ public class xMasGame : MonoBehaviour
             d_2_start_y = d_2_value;
             for (int i = 0; i <= d_2_start_y; i++)
             {
-                var cellWolf = puzleArray[i, d_2_start_y - i];
-                if (cellWolf.state == 0)
-                    cellWolf.priority++;
+                var lineCell = puzleArray[i, d_2_start_y - i];
+                if (lineCell.state == 0)
+                    lineCell.priority++;
             }
             
         }
@@ -1311,7 +1311,7 @@ public class xMasGame : MonoBehaviour
        }
        
 
-       var columnLength = ColumnLength - 1;
+       var lastIndex = ColumnLength - 1;
        int diag_1_cout = 0;
        int diag_2_cout = 0;
        
@@ -1328,7 +1328,7 @@ public class xMasGame : MonoBehaviour
                diag_1_cout = 0;
            }
            
-           if (puzleArray[j, columnLength - j].state == numPlayer)
+           if (puzleArray[j, lastIndex - j].state == numPlayer)
            {
                diag_2_cout++;
                if (diag_2_cout == number)
@@ -1362,9 +1362,9 @@ public class xMasGame : MonoBehaviour
                diag_1_cout = 0;
            }
            
-           // With columnLength = 5 and j = 0 this starts at [0,4], one step inside the main
+           // With lastIndex = 5 and j = 0 this starts at [0,4], one step inside the main
            // anti-diagonal. It walks five cells down to [4,0].
-           if (puzleArray[j, columnLength - 1 - j].state == numPlayer)
+           if (puzleArray[j, lastIndex - 1 - j].state == numPlayer)
            {
                diag_2_cout++;
                if (diag_2_cout == number)
@@ -1388,7 +1388,7 @@ public class xMasGame : MonoBehaviour
            
            // This starts at [1,5] and ends at [5,1]. It is the anti-diagonal one step on the other
            // side of the main one.
-           if (puzleArray[j + 1, columnLength - j].state == numPlayer)
+           if (puzleArray[j + 1, lastIndex - j].state == numPlayer)
            {
                diag_4_cout++;
                if (diag_4_cout == number)
@@ -1422,7 +1422,7 @@ public class xMasGame : MonoBehaviour
                 diag_1_cout = 0;
             }
             
-            if (puzleArray[j, columnLength - 2 - j].state == numPlayer)
+            if (puzleArray[j, lastIndex - 2 - j].state == numPlayer)
             {
                 diag_2_cout++;
                 if (diag_2_cout == number)
@@ -1446,7 +1446,7 @@ public class xMasGame : MonoBehaviour
             
             // This starts at [2,5] and ends at [5,2]. It is the last anti-diagonal long enough to
             // hold four cells.
-            if (puzleArray[j + 2, columnLength - j].state == numPlayer)
+            if (puzleArray[j + 2, lastIndex - j].state == numPlayer)
             {
                 diag_4_cout++;
                 if (diag_4_cout == number)
